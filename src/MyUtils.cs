@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public static class MyUtils
+{
+	/// <summary>
+	/// Returns default(T) on an empty collection; Random.Range with int bounds excludes Count, so
+	/// the index stays valid.
+	/// </summary>
+	public static T RandomElement<T>(this ICollection<T> list)
+	{
+		if (list.Count < 1)
+		{
+			return default(T);
+		}
+		return list.ElementAt(Random.Range(0, list.Count));
+	}
+
+	public static AudioSource GetElementAtName(this ICollection<AudioSource> list, string name)
+	{
+		if (list.Count < 1)
+		{
+			return null;
+		}
+		// Matches on clip name and returns null when nothing matches; a source with no clip would
+		// throw here.
+		return list.FirstOrDefault((AudioSource s) => s.clip.name == name);
+	}
+
+	public static AudioSource GetEmptySrc(this ICollection<AudioSource> list)
+	{
+		if (list.Count < 1)
+		{
+			return null;
+		}
+		return list.FirstOrDefault((AudioSource s) => s.clip == null);
+	}
+
+	public static AudioSource GetNotPlaying(this ICollection<AudioSource> list)
+	{
+		if (list.Count < 1)
+		{
+			return null;
+		}
+		return list.FirstOrDefault((AudioSource s) => !s.isPlaying);
+	}
+
+	/// <summary>
+	/// time 0 gives gray and time 1 keeps the current color, so a small time moves the color
+	/// strongly toward gray.
+	/// </summary>
+	public static void ToGray(this Image img, float time)
+	{
+		Color color = img.color;
+		img.color = Color.Lerp(Color.gray, color, time);
+	}
+
+	public static void ToWhite(this Image img, float time)
+	{
+		Color color = img.color;
+		img.color = Color.Lerp(Color.white, color, time);
+	}
+
+	public static void ToColor(this Image img, Color color, float time)
+	{
+		Color color2 = img.color;
+		img.color = Color.Lerp(color, color2, time);
+	}
+
+	public static void SaveBool(string name, bool value)
+	{
+		int value2 = (value ? 1 : 0);
+		PlayerPrefs.SetInt(name, value2);
+	}
+
+	/// <summary>
+	/// A missing key is written as false first, so later HasKey checks find it.
+	/// </summary>
+	public static bool LoadBool(string name)
+	{
+		if (!PlayerPrefs.HasKey(name))
+		{
+			SaveBool(name, false);
+			return false;
+		}
+		int @int = PlayerPrefs.GetInt(name);
+		return @int == 1;
+	}
+}

@@ -1,0 +1,115 @@
+/*
+ * Runs one sticker button in the shop. Init copies the sticker's sprite, lock flag and cost type,
+ * shows the lock overlay and price, and listens for popup selections. A click either prompts a
+ * purchase or selects the sticker, and SetUpLockStatus writes a new lock state back and refreshes
+ * the overlay.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using GlobalStatsLib;
+
+public class sticker_button : MonoBehaviour
+{
+
+    [HideInInspector]
+    public Stickers SickerInfo;
+
+    public GameObject lockObject;
+    public GameObject SelectedObject;
+
+    public coastType coastType;
+	
+	public Text coastText;
+
+    public bool isLock = true;
+
+    /// <summary>
+    /// Looked up from GlobalStats on every read, so it follows coastType as set in Init.
+    /// </summary>
+    public double price
+    {
+        get { return GlobalStats.GetPrceForType(coastType); }
+    }
+
+    public void Init(Stickers inStickers)
+    {
+        GetComponent<Image>().sprite = inStickers.buttonSprite;
+        SickerInfo = inStickers;
+        isLock = inStickers.isLock;
+        coastType = inStickers.coastType;
+        Unlock();
+
+		coastText.text = price.ToString();
+
+        SelectedObject.SetActive(false);
+
+
+        GlassAndStickersPopup.Instance.SelectStickerResult += delegate (Stickers value, bool status)
+        {
+            // The object casts force a reference comparison, so only the button holding that exact
+            // Stickers instance lights up, and only while status is true.
+            SelectedObject.SetActive((object)value == (object)SickerInfo && status);
+        };
+
+        GetComponent<Button>().onClick.AddListener(delegate {
+			
+			SoundPlayer.PlayClick();
+            if(SickerInfo.isLock)
+            {
+                // Equal points and price count as affordable: with 100 points and a price of 100
+                // the difference is 0, so the purchase prompt opens.
+                if (GlobalStats.Scores - price >= 0)
+                {
+                    switch (SickerInfo.coastType)
+                    {
+                        case coastType.glass_s_c:
+                            popupInitText.Instance.Init(popupType.stick_s);
+                            break;
+                        case coastType.glass_m_c:
+                            popupInitText.Instance.Init(popupType.stick_m);
+                            break;
+                        case coastType.glass_h_c:
+                            popupInitText.Instance.Init(popupType.stick_h);
+                            break;
+                        // A none cost opens no typed prompt but still reaches stickInit below.
+                        case coastType.none:
+                            break;
+                        default:
+                            throw new System.ArgumentOutOfRangeException();
+                    }
+                    popupInitText.Instance.stickInit(this);
+                }
+                else
+                {
+                    popupInitText.Instance.Init(popupType.main_need);
+                }
+
+            }
+            else
+            {
+                GlassAndStickersPopup.Instance.OnSelectSticer(SickerInfo);
+            }
+        });
+    }
+
+    private void Unlock()
+    {
+        if(SickerInfo.isLock)
+        {
+            lockObject.SetActive(true);
+        }
+        else
+        {
+            lockObject.SetActive(false);
+        }
+    }
+
+    public void SetUpLockStatus(bool value)
+    {
+        // This writes onto the shared Stickers object, so later clicks and Unlock read the new
+        // state.
+        SickerInfo.isLock = value;
+        Unlock();
+    }
+
+}
