@@ -60,6 +60,10 @@ public class PopGlassHandler : MonoBehaviour
 					// Each glass index is also the index into gl_ico, so every value in
 					// numeric_glass must be in range there.
 					gl.GetComponent<Image>().sprite = Fruits.Instance.gl_ico[glass];
+					gl.GetComponent<Button>().onClick.AddListener(delegate
+					{
+						Inst(Fruits.Instance.gl_sp[glass]);
+					});
 				}
 			}
 		}

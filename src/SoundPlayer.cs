@@ -30,5 +30,6 @@ public class SoundPlayer : MonoBehaviour
 
 	public static void PlayClick()
 	{
+		Instance.audioSource.Play();
 	}
 }

@@ -1,6 +1,6 @@
 /*
  * Declares game-wide enums: score adding modes, which element or popup is open, how a cocktail is
- * obtained, kinds of price, and text language.
+ * obtained and kinds of price.
  */
 using UnityEngine;
 
@@ -44,9 +44,4 @@ namespace GlobalStatsLib
 	}
 
 	
-}
-public enum stringFormatLang
-{
-	Russian,
-	English
 }
