@@ -276,7 +276,7 @@ public static class Scenes
         var canvas = Node("Canvas", null, typeof(GameUI));
         var ui = canvas.GetComponent<GameUI>();
         ui.scorestextInGame = Label("Scores", canvas.transform, "");
-        ui.shakeText = Label("ShakeText", canvas.transform, "");
+        ui.shakeText = Hidden(Label("ShakeText", canvas.transform, "").gameObject).GetComponent<Text>();
         ui.Back = Btn("Back", canvas.transform);
         Btn("Coins", canvas.transform, null, typeof(popupOpenInGame));
 

@@ -83,7 +83,7 @@ public class InstFruitButton : MonoBehaviour
 
             // InstObjects must not be empty.
             var obj = MyUtils.RandomElement(InstObjects);
-            initiater.Inst(obj, TipeAddingScores.one, stockScores, isIce);
+            initiater.Inst(obj, isdouleLock, stockScores, isIce);
         });
     }
 

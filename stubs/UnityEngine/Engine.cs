@@ -55,6 +55,8 @@ namespace UnityEngine
             Output.Clear();
             Errors.Clear();
             Input.Reset();
+            Application.systemLanguage = SystemLanguage.English;
+            Application.platform = RuntimePlatform.Android;
             Random.InitState(1);
             Time.time = 0;
             sceneToLoad = null;
