@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using GlobalStatsLib;
 using UnityEngine;
 using UnityEngine.UI;
@@ -554,7 +557,10 @@ public class JobTests : GameTest
         terrain.SetAlphamaps(0, 0, weights);
         SFun.UpdateTerrainTexture(terrain, 2, 1);
         Assert.Equal(new[] { 0f, 0.6f, 0f }, Enumerable.Range(0, 3).Select(l => terrain.GetAlphamaps(0, 0, 1, 1)[0, 0, l]));
+    }
 
+    static bool[] CheckInternet()
+    {
         var answers = new List<bool>();
         SoundController.Instance.StartCoroutine(SFun.checkInternetConnection(answers.Add));
         for (var i = 0; i < 1500 && answers.Count == 0; i++)
@@ -563,7 +569,27 @@ public class JobTests : GameTest
             Thread.Sleep(10);
         }
         Run("wait 0.5");
-        Assert.Single(answers);
+        return answers.ToArray();
+    }
+
+    [Fact]
+    public void Job21_InternetCheck()
+    {
+        // The phone's requests go through a proxy on this machine that answers once, then closes.
+        var proxy = new TcpListener(IPAddress.Loopback, 0);
+        proxy.Start();
+        var answered = Task.Run(() =>
+        {
+            using var client = proxy.AcceptTcpClient();
+            var stream = client.GetStream();
+            stream.Read(new byte[4096]);
+            stream.Write("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"u8);
+        });
+        WWW.proxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
+        Assert.Equal(new[] { true }, CheckInternet());
+        answered.Wait();
+        proxy.Stop();
+        Assert.Equal(new[] { false }, CheckInternet());
     }
 
     [Fact]

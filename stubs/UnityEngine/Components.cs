@@ -7,6 +7,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using StbImageWriteSharp;
@@ -138,7 +139,8 @@ namespace UnityEngine
     /// <summary>A real HTTP GET; a coroutine that yields it waits until it is done.</summary>
     public class WWW
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        /// <summary>Set by the host or a test: the proxy the phone's requests go through, e.g. one on this machine.</summary>
+        public static IWebProxy proxy;
         readonly Task request;
         public string error { get; private set; }
         public bool isDone => request.IsCompleted;
@@ -149,6 +151,7 @@ namespace UnityEngine
             {
                 try
                 {
+                    using var client = new HttpClient(new HttpClientHandler { Proxy = proxy, UseProxy = proxy != null }) { Timeout = TimeSpan.FromSeconds(10) };
                     using var response = await client.GetAsync(url);
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }

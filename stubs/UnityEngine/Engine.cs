@@ -57,6 +57,7 @@ namespace UnityEngine
             Input.Reset();
             Application.systemLanguage = SystemLanguage.English;
             Application.platform = RuntimePlatform.Android;
+            WWW.proxy = null;
             Random.InitState(1);
             Time.time = 0;
             sceneToLoad = null;
