@@ -53,7 +53,7 @@ namespace DG.Tweening
             return tween;
         }
 
-        public static int DOKill(this Component target, bool complete = false) => tweens.RemoveAll(t => t.target == target);
+        public static int DOKill(this Component target) => tweens.RemoveAll(t => t.target == target);
 
         static void Step()
         {

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         protected readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className) { this.className = className; }
 
         public T GetStatic<T>(string fieldName) => (T)(object)new AndroidJavaObject(fieldName);
         public void Call(string methodName, params object[] args) => Print(methodName, args);

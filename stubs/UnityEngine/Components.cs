@@ -200,23 +200,23 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A body of unit mass under gravity; no colliders, so a piece simply falls.</summary>
     public class Rigidbody2D : Component
     {
         public static readonly Vector2 gravity = new Vector2(0, -9.81f);
-        public float mass = 1;
         public float gravityScale = 1;
         public Vector2 velocity;
         Vector2 force;
 
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) velocity += f / mass;
+            if (mode == ForceMode2D.Impulse) velocity += f;
             else force += f;
         }
 
         internal void Simulate(float dt)
         {
-            velocity += (gravity * gravityScale + force / mass) * dt;
+            velocity += (gravity * gravityScale + force) * dt;
             force = new Vector2(0, 0);
             transform.position += (Vector3)(velocity * dt);
         }

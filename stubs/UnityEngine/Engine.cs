@@ -283,7 +283,7 @@ namespace UnityEngine
         public static float fixedDeltaTime => 0.02f;
     }
 
-    public enum KeyCode { None, Escape, F }
+    public enum KeyCode { Escape, F }
 
     public static class Input
     {
@@ -322,7 +322,7 @@ namespace UnityEngine
         public static void DeleteAll() => values.Clear();
     }
 
-    public enum SystemLanguage { Chinese, English, French, German, Russian, Spanish, Ukrainian, ChineseSimplified }
+    public enum SystemLanguage { Chinese, English, Russian, Ukrainian }
 
     public enum RuntimePlatform { LinuxPlayer, Android }
 
