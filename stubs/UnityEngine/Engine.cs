@@ -42,7 +42,6 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in objects.ToList()) DestroyNow(go);
-            objects.Clear();
             destroyQueue.Clear();
             coroutines.Clear();
             delayed.Clear();
@@ -86,7 +85,7 @@ namespace UnityEngine
         }
 
         /// <summary>The live objects of the loaded scenes, in the order they were made.</summary>
-        public static IEnumerable<GameObject> Objects => objects.Where(g => !g.destroyed);
+        public static IEnumerable<GameObject> Objects => objects;
 
         public static void AfterFrames(int frames, Action action) => delayed.Add((frameCount + frames, action));
 
@@ -125,12 +124,11 @@ namespace UnityEngine
             var name = sceneToLoad;
             sceneToLoad = null;
             foreach (var go in objects.Where(g => g.transform.parent == null && !g.persistent).ToList()) DestroyNow(go);
-            coroutines.RemoveAll(c => !c.owner);
             Build(scenes[name]);
         }
 
         static IEnumerable<MonoBehaviour> Live() =>
-            objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList());
+            objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList());
 
         static void RunStarts()
         {
@@ -144,7 +142,7 @@ namespace UnityEngine
         static void Each(string method)
         {
             foreach (var b in Live().Where(b => b.started && b.enabled))
-                if (!b.destroyed && b.gameObject.activeInHierarchy) Call(b, method);
+                if (b.gameObject.activeInHierarchy) Call(b, method);
         }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
