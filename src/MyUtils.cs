@@ -25,9 +25,9 @@ public static class MyUtils
 		{
 			return null;
 		}
-		// Matches on clip name and returns null when nothing matches; a source with no clip would
-		// throw here.
-		return list.FirstOrDefault((AudioSource s) => s.clip.name == name);
+		// Matches on clip name and returns null when nothing matches; a source with no clip is
+		// skipped.
+		return list.FirstOrDefault((AudioSource s) => s.clip != null && s.clip.name == name);
 	}
 
 	public static AudioSource GetEmptySrc(this ICollection<AudioSource> list)

@@ -23,10 +23,10 @@ public class SelectItemButton : MonoBehaviour, IPointerDownHandler, IPointerUpHa
             
             if (image.sprite != null)
             {
-                // The width stays the prefab width times the sprite's aspect ratio, using the
-                // current sizeDelta. Setting the sprite again multiplies the width again.
+                // The width becomes the current height times the sprite's aspect ratio, so setting
+                // the sprite again gives the same size.
                 var ratio = image.sprite.rect.width / (float) image.sprite.rect.height;
-                image.rectTransform.sizeDelta = new Vector2(ratio * image.rectTransform.sizeDelta.x, image.rectTransform.sizeDelta.y);
+                image.rectTransform.sizeDelta = new Vector2(ratio * image.rectTransform.sizeDelta.y, image.rectTransform.sizeDelta.y);
             }
         }
     }

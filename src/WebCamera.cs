@@ -69,6 +69,7 @@ public class WebCamera : MonoBehaviour {
     // カメラ停止
     private void Stop() {	
         cameraTexture.Stop();
+        Destroy(cameraTexture);
         isPlaying.OnNext(false);
         raw.texture = null;
     }
@@ -100,11 +101,11 @@ public class WebCamera : MonoBehaviour {
             .SelectMany(_ => WebCamTexture.devices.ToObservable() // デバイス取得
                 // IsFrontFacingに一致するカメラのみ
                 .Where(dev => dev.isFrontFacing == IsFrontFacing.Value)
+                .Take(1)
                 .Select(dev => new WebCamTexture(dev.name)) // インスタンス生成
             ) 
             .Do(tex =>{
-                // One texture is made and started for every device whose facing matches.
-                // cameraTexture keeps only the last one.
+                // One texture is made and started, for the first device whose facing matches.
                 tex.Play(); // カメラ起動
                 raw.texture = cameraTexture = tex;
             })

@@ -52,6 +52,7 @@ public class rawBtn : MonoBehaviour
 
         if (CameraTexture != null)
         {
+            Destroy(CameraTexture);
             CameraTexture = null;
         }
 

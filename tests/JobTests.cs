@@ -394,7 +394,12 @@ public class JobTests : GameTest
         Assert.Equal(1280f / 720, back.GetComponent<AspectRatioFitter>().aspectRatio, 3);
         Assert.Equal(270, back.transform.localEulerAngles.z, 1);
 
+        var phone = WebCamTexture.devices;
+        WebCamTexture.devices = phone.Append(new WebCamDevice { name = "Back Wide Camera" }).ToArray();
+        var before = Engine.Output.Count;
         Run("click CameraButton", "wait 0.1");
+        WebCamTexture.devices = phone;
+        Assert.Single(Engine.Output.Skip(before), line => line.StartsWith("camera:") && line.EndsWith(" on"));
         Assert.Equal("camera_stop", Find<Image>("CameraButton").sprite.name);
         Assert.NotNull(Find<RawImage>("CameraView").texture);
         Run("click CameraButton", "wait 0.1");
@@ -498,8 +503,9 @@ public class JobTests : GameTest
         var named = go.AddComponent<AudioSource>();
         named.clip = AudioClip.Create("beep", 44100, 1, 44100, false);
         var empty = go.AddComponent<AudioSource>();
-        var sources = new List<AudioSource> { named, empty };
+        var sources = new List<AudioSource> { empty, named };
         Assert.Same(named, sources.GetElementAtName("beep"));
+        Assert.Null(sources.GetElementAtName("boop"));
         Assert.Same(empty, sources.GetEmptySrc());
         named.Play();
         Assert.Same(empty, sources.GetNotPlaying());

@@ -231,7 +231,7 @@ namespace UnityEngine
     /// <summary>The phone's cameras: a back and a front one, delivering 1280x720 frames.</summary>
     public class WebCamTexture : Texture
     {
-        public static WebCamDevice[] devices => new[]
+        public static WebCamDevice[] devices =
         {
             new WebCamDevice { name = "Back Camera", isFrontFacing = false },
             new WebCamDevice { name = "Front Camera", isFrontFacing = true }
