@@ -20,14 +20,14 @@ public class AdmobController : MonoBehaviour
 		if (Instance == null)
 		{
 			Instance = this;
-			Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 			interstitial = new GoogleMobileAds.Android.InterstitialClient();
 			interstitial.CreateInterstitialAd(interstitialUnitId);
 			interstitial.LoadAd(new AdRequest());
 		}
 		else
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 

@@ -450,7 +450,7 @@ public class Drink : MonoBehaviour {
             {
                 // Only missing Things are recreated, so Things that are still present survive a
                 // refill.
-                thing.thing = Instantiate(thing.prefab, thing.prefab.transform.position, thing.prefab.transform.rotation) as GameObject;
+                thing.thing = Instantiate(thing.prefab, thing.prefab.transform.position, thing.prefab.transform.rotation);
                 thing.thing.SetActive(true);
                 soundPly = true;
             }

@@ -46,7 +46,7 @@ public class Fruits : MonoBehaviour
 
         // Each launch resets the glass 4 flag to "False", but only when the key already exists.
         string keyItsGlassCall = "glass_" + 4 + "_itsglassCall";
-        if (PlayerPrefs.HasKey(keyItsGlassCall) == true)
+        if (PlayerPrefs.HasKey(keyItsGlassCall))
         {
             PlayerPrefs.SetString(keyItsGlassCall, false.ToString());
         }

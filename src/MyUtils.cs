@@ -54,26 +54,22 @@ public static class MyUtils
 	/// </summary>
 	public static void ToGray(this Image img, float time)
 	{
-		Color color = img.color;
-		img.color = Color.Lerp(Color.gray, color, time);
+		img.color = Color.Lerp(Color.gray, img.color, time);
 	}
 
 	public static void ToWhite(this Image img, float time)
 	{
-		Color color = img.color;
-		img.color = Color.Lerp(Color.white, color, time);
+		img.color = Color.Lerp(Color.white, img.color, time);
 	}
 
 	public static void ToColor(this Image img, Color color, float time)
 	{
-		Color color2 = img.color;
-		img.color = Color.Lerp(color, color2, time);
+		img.color = Color.Lerp(color, img.color, time);
 	}
 
 	public static void SaveBool(string name, bool value)
 	{
-		int value2 = (value ? 1 : 0);
-		PlayerPrefs.SetInt(name, value2);
+		PlayerPrefs.SetInt(name, value ? 1 : 0);
 	}
 
 	/// <summary>
@@ -86,7 +82,6 @@ public static class MyUtils
 			SaveBool(name, false);
 			return false;
 		}
-		int @int = PlayerPrefs.GetInt(name);
-		return @int == 1;
+		return PlayerPrefs.GetInt(name) == 1;
 	}
 }

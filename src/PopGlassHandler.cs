@@ -27,19 +27,19 @@ public class PopGlassHandler : MonoBehaviour
 	{
 		// Content height fits Count + 1 rows of HightStep plus padding; the extra row is the clear
 		// button.
-		rect.sizeDelta = new Vector2(rect.sizeDelta.x, (float)(Fruits.Instance.gl_numeric[Game.itemIndex].numeric_glass.Count + 1) * HightStep + (float)(rect.GetComponent<VerticalLayoutGroup>().padding.top + rect.GetComponent<VerticalLayoutGroup>().padding.bottom));
+		rect.sizeDelta = new Vector2(rect.sizeDelta.x, (Fruits.Instance.gl_numeric[Game.itemIndex].numeric_glass.Count + 1) * HightStep + (rect.GetComponent<VerticalLayoutGroup>().padding.top + rect.GetComponent<VerticalLayoutGroup>().padding.bottom));
 		// The visible frame grows with the list up to six rows, then stays at six and the content
 		// scrolls.
 		if (Fruits.Instance.gl_numeric[Game.itemIndex].numeric_glass.Count + 1 <= 6)
 		{
-			GetComponent<RectTransform>().sizeDelta = new Vector2(rect.sizeDelta.x, (float)(Fruits.Instance.gl_numeric[Game.itemIndex].numeric_glass.Count + 1) * HightStep + (float)(rect.GetComponent<VerticalLayoutGroup>().padding.top + rect.GetComponent<VerticalLayoutGroup>().padding.bottom));
+			GetComponent<RectTransform>().sizeDelta = new Vector2(rect.sizeDelta.x, (Fruits.Instance.gl_numeric[Game.itemIndex].numeric_glass.Count + 1) * HightStep + (rect.GetComponent<VerticalLayoutGroup>().padding.top + rect.GetComponent<VerticalLayoutGroup>().padding.bottom));
 		}
 		else
 		{
-			GetComponent<RectTransform>().sizeDelta = new Vector2(rect.sizeDelta.x, 6f * HightStep + (float)(rect.GetComponent<VerticalLayoutGroup>().padding.top + rect.GetComponent<VerticalLayoutGroup>().padding.bottom));
+			GetComponent<RectTransform>().sizeDelta = new Vector2(rect.sizeDelta.x, 6f * HightStep + (rect.GetComponent<VerticalLayoutGroup>().padding.top + rect.GetComponent<VerticalLayoutGroup>().padding.bottom));
 		}
 		{
-			GameObject cl = Object.Instantiate(clearButton, rect);
+			GameObject cl = Instantiate(clearButton, rect);
 			cl.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 			cl.GetComponent<Button>().onClick.AddListener(delegate
 			{
@@ -54,7 +54,7 @@ public class PopGlassHandler : MonoBehaviour
 				// Glass index 6 is left out of the list.
 				if (glass != 6)
 				{
-					GameObject gl = Object.Instantiate(Fruits.Instance.PrefabGlasses);
+					GameObject gl = Instantiate(Fruits.Instance.PrefabGlasses);
 					gl.GetComponent<RectTransform>().SetParent(rect);
 					gl.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 					// Each glass index is also the index into gl_ico, so every value in

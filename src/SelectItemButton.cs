@@ -25,7 +25,7 @@ public class SelectItemButton : MonoBehaviour, IPointerDownHandler, IPointerUpHa
             {
                 // The width becomes the current height times the sprite's aspect ratio, so setting
                 // the sprite again gives the same size.
-                var ratio = image.sprite.rect.width / (float) image.sprite.rect.height;
+                var ratio = image.sprite.rect.width / image.sprite.rect.height;
                 image.rectTransform.sizeDelta = new Vector2(ratio * image.rectTransform.sizeDelta.y, image.rectTransform.sizeDelta.y);
             }
         }

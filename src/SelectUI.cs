@@ -193,11 +193,10 @@ public class SelectUI : MonoBehaviour
         PlayerPrefs.SetInt("ItemLock_" + itemIndex, 0);
         itemButtons[itemIndex].lockedImage.SetActive(false);
         itemButtons[itemIndex].button.onClick.RemoveAllListeners();
-        var itemIndex_ = itemIndex;
         
         itemButtons[itemIndex].button.onClick.AddListener(() =>
         {
-            Game.itemIndex = itemIndex_;
+            Game.itemIndex = itemIndex;
             
             SoundController.Instance.Play("click", false);
             SceneManager.LoadScene("Game");

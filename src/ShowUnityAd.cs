@@ -22,15 +22,15 @@ public class ShowUnityAd : MonoBehaviour
 
 	private void Awake()
 	{
-		Debug.LogError("广告类游戏对象：" + base.gameObject.name);
+		Debug.LogError("广告类游戏对象：" + gameObject.name);
 		if (inst == null)
 		{
 			inst = this;
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -52,7 +52,7 @@ public class ShowUnityAd : MonoBehaviour
 	{
 		Debug.LogError("解锁奖励");
 		// If no SelectUI is in the scene when the reward arrives, the unlock is dropped.
-		SelectUI sel = UnityEngine.Object.FindObjectOfType<SelectUI>();
+		SelectUI sel = FindObjectOfType<SelectUI>();
 		if (sel != null)
 		{
 			sel.UnlockItem(indexElement);

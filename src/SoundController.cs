@@ -45,23 +45,22 @@ public class SoundController : MonoBehaviour
 		if (Instance == null)
 		{
 			Instance = this;
-			Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 			init();
 		}
 		else
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
 	private void init()
 	{
-		AudioSource audioSource;
 		// Null entries in clip are skipped; each source is added to src after whatever sources
 		// were already listed there.
 		foreach (AudioClip cli in clip.Where((AudioClip cli) => cli != null))
 		{
-			audioSource = base.gameObject.AddComponent<AudioSource>();
+			AudioSource audioSource = gameObject.AddComponent<AudioSource>();
 			audioSource.clip = cli;
 			audioSource.playOnAwake = false;
 			src.Add(audioSource);
@@ -91,14 +90,13 @@ public class SoundController : MonoBehaviour
 	/// </summary>
 	public void Play(string name, bool isloop = false)
 	{
-		AudioSource elementAtName = src.GetElementAtName(name);
-		elementAtName.loop = isloop;
-		elementAtName.Play();
+		AudioSource source = src.GetElementAtName(name);
+		source.loop = isloop;
+		source.Play();
 	}
 
 	public void Stop(string name)
 	{
-		AudioSource elementAtName = src.GetElementAtName(name);
-		elementAtName.Stop();
+		src.GetElementAtName(name).Stop();
 	}
 }

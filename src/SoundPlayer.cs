@@ -25,7 +25,7 @@ public class SoundPlayer : MonoBehaviour
 
 	private void Awake()
 	{
-		Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public static void PlayClick()

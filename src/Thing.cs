@@ -29,7 +29,7 @@ public class Thing : MonoBehaviour
 
 	private void Start()
 	{
-		drnk = Object.FindObjectOfType<Drink>();
+		drnk = FindObjectOfType<Drink>();
 	}
 
 	/// <summary>
@@ -37,10 +37,10 @@ public class Thing : MonoBehaviour
 	/// </summary>
 	private void FixedUpdate()
 	{
-		if (base.transform.position.y < -6.2f)
+		if (transform.position.y < -6.2f)
 		{
 			GlobalStats.Scores += scoresAdded;
-			GameUI.Instance.DestroyStack(base.gameObject);
+			GameUI.Instance.DestroyStack(gameObject);
 		}
 	}
 
@@ -50,7 +50,7 @@ public class Thing : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (drnk.isEmpty & !empty)
+		if (drnk.isEmpty && !empty)
 		{
 			timer = Time.time;
 			empty = true;

@@ -20,7 +20,7 @@ public class animationStickers : MonoBehaviour {
         while (true){
             // Every 0.7 s it picks a random sprite, which may be the same one again.
             yield return new WaitForSeconds(0.7f);
-            GetComponent<Image>().sprite =( InSp).RandomElement();}
+            GetComponent<Image>().sprite = InSp.RandomElement();}
     }
 
     // Update is called once per frame

@@ -43,7 +43,7 @@ public class glass_button : MonoBehaviour
 
         GlassAndStickersPopup.Instance.SelectGlassResult += delegate (Glasses value, bool status)
         {
-            SelectedObject.SetActive((object)value == (object)GlassInfo && status);
+            SelectedObject.SetActive(value == GlassInfo && status);
         };
 
         GetComponent<Button>().onClick.AddListener(Click);

@@ -85,8 +85,7 @@ public class popFruitHanddler : MonoBehaviour {
                 throw new ArgumentOutOfRangeException();
         }
 
-        // Equal to cForPop.Count.
-        var count = 0; foreach (var VARIABLE in cForPop) count++;
+        var count = cForPop.Count;
 
         // растягиваем контроллер для показа экрана, в зависимости фрукты или нет
         if (count == 0) {
@@ -140,12 +139,12 @@ public class popFruitHanddler : MonoBehaviour {
         foreach (var fruit in cForPop) {
                 if (countInt < 5) {
                     countInt++;
-                    var tempObj = Instantiate(fruit, instHanlder.GetComponent<RectTransform>());
+                    Instantiate(fruit, instHanlder.GetComponent<RectTransform>());
                 } else {
                     instHanlder = Instantiate(horizontalCall, PerentTransformToFruit);
                     countInt = 0;
                     countInt++;
-                    var tempObj = Instantiate(fruit, instHanlder.GetComponent<RectTransform>());
+                    Instantiate(fruit, instHanlder.GetComponent<RectTransform>());
                 }
             } 
         #endregion

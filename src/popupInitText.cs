@@ -176,7 +176,7 @@ public class popupInitText : MonoBehaviour
 
             }
             // Runs only when a case ends with break.
-            bodyObject.gameObject.SetActive(false);
+            bodyObject.SetActive(false);
         });
         
         close_.onClick.AddListener((() =>
@@ -193,7 +193,7 @@ public class popupInitText : MonoBehaviour
     public void thisClose()
     {
         SoundController.Instance.Play("click");
-        bodyObject.gameObject.SetActive(false);
+        bodyObject.SetActive(false);
     }
 
     public void Init(popupType type_)

@@ -114,7 +114,7 @@ public class rawBtn : MonoBehaviour
         }, () =>
         {
             gameObject.SetActive(false);
-            rtn = false;;
+            rtn = false;
         });
         // False on this path, because the callbacks run later; starting the camera is left to the
         // grant callback.

@@ -46,9 +46,9 @@ public class sticker_button : MonoBehaviour
 
         GlassAndStickersPopup.Instance.SelectStickerResult += delegate (Stickers value, bool status)
         {
-            // The object casts force a reference comparison, so only the button holding that exact
-            // Stickers instance lights up, and only while status is true.
-            SelectedObject.SetActive((object)value == (object)SickerInfo && status);
+            // Only the button holding that exact Stickers instance lights up, and only while status
+            // is true.
+            SelectedObject.SetActive(value == SickerInfo && status);
         };
 
         GetComponent<Button>().onClick.AddListener(delegate {
