@@ -42,7 +42,7 @@ public class InstFruitButton : MonoBehaviour
         // Reads the saved lock state first, because the value of isDouleLock below depends on it.
         Unlock();
 
-        isdouleLock = (TipeAddingScores) (!isLock ? 1 : 2);
+        isdouleLock = !isLock ? TipeAddingScores.one : TipeAddingScores.two;
         coastText.text = price.ToString();
 
         GetComponent<Button>().onClick.AddListener(() =>
