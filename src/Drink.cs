@@ -156,31 +156,30 @@ public class Drink : MonoBehaviour {
 
     void UpdateLiquid()
     {
-        int maxPointIndex = 0;
-        // Despite the name, this finds the lowest corner (smallest y), which is where the liquid
-        // starts.
+        int lowestPointIndex = 0;
+        // The lowest corner (smallest y) is where the liquid starts.
         for (int i = 1; i < 4; i++)
         {
-            if (points[i].point.position.y < points[maxPointIndex].point.position.y)
+            if (points[i].point.position.y < points[lowestPointIndex].point.position.y)
             {
-                maxPointIndex = i;
+                lowestPointIndex = i;
             }
         }
         Vector3[] pointSeq = new Vector3[4];
-        pointSeq[0] = points[maxPointIndex].point.position;
+        pointSeq[0] = points[lowestPointIndex].point.position;
         // The sequence runs from the lowest corner to the next lowest neighbour, then the opposite
         // side and the highest corner, which the cases below rely on.
-        if (points[maxPointIndex].left.point.position.y < points[maxPointIndex].right.point.position.y)
+        if (points[lowestPointIndex].left.point.position.y < points[lowestPointIndex].right.point.position.y)
         {
-            pointSeq[1] = points[maxPointIndex].left.point.position;
-            pointSeq[2] = points[maxPointIndex].right.point.position;
-            pointSeq[3] = points[maxPointIndex].right.right.point.position;
+            pointSeq[1] = points[lowestPointIndex].left.point.position;
+            pointSeq[2] = points[lowestPointIndex].right.point.position;
+            pointSeq[3] = points[lowestPointIndex].right.right.point.position;
         }
         else
         {
-            pointSeq[1] = points[maxPointIndex].right.point.position;
-            pointSeq[2] = points[maxPointIndex].left.point.position;
-            pointSeq[3] = points[maxPointIndex].left.left.point.position;
+            pointSeq[1] = points[lowestPointIndex].right.point.position;
+            pointSeq[2] = points[lowestPointIndex].left.point.position;
+            pointSeq[3] = points[lowestPointIndex].left.left.point.position;
         }
         UpdateLiquid(pointSeq);
 

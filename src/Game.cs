@@ -21,20 +21,20 @@ public class Game : MonoBehaviour
 
     void Start()
     {
-        UPDbackAndCam();
-        StartCoroutine(Wt());
+        FitCameraToBackground();
+        StartCoroutine(LoadDrink());
     }
 
-    IEnumerator Wt()
+    IEnumerator LoadDrink()
     {
-        // Waits one frame so the camera changes in UPDbackAndCam are applied before Drink reads
-        // them in InitCorners.
+        // Waits one frame so the camera changes in FitCameraToBackground are applied before Drink
+        // reads them in InitCorners.
         yield return null;
         // The prefab name is zero-padded to two digits, e.g. itemIndex 3 loads "Drink_03".
         drink = Instantiate(Resources.Load<GameObject>("Prefabs/Items/Drink_" + itemIndex.ToString("D2")), new Vector3(0f, 0f, 200f) ,Quaternion.identity).GetComponent<Drink>();
     }
 
-    void UPDbackAndCam()
+    void FitCameraToBackground()
     {
         float camSizeY = Camera.main.orthographicSize;
         float camSizeX = camSizeY * 2f;

@@ -33,7 +33,7 @@ public class GameUI : MonoBehaviour
     /// </summary>
     public List<GameObject> ReturnList => GOList;
     
-    public void SetSteck(GameObject obj)
+    public void SetStack(GameObject obj)
     {
         GOList.Add(obj);
     }

@@ -41,18 +41,18 @@ public class GlassAndStickersPopup : MonoBehaviour
 
     public delegate void SelectedGlassesEvent(Glasses value);
 
-    public delegate void SelectedGlassesEventDONO(Glasses value, bool status);
+    public delegate void SelectedGlassesResultEvent(Glasses value, bool status);
 
     public delegate void SelectedStickersEvent(Stickers value);
 
-    public delegate void SelectedStickersEventDONO(Stickers value, bool status);
+    public delegate void SelectedStickersResultEvent(Stickers value, bool status);
 
 
     public event SelectedGlassesEvent SelectGlass;
-    public event SelectedStickersEvent SelectSticer;
+    public event SelectedStickersEvent SelectSticker;
 
-    public event SelectedGlassesEventDONO SelectGlassResult;
-    public event SelectedStickersEventDONO SelectStickerResult;
+    public event SelectedGlassesResultEvent SelectGlassResult;
+    public event SelectedStickersResultEvent SelectStickerResult;
 
     /// <summary>
     /// Each raiser copies the event to a local first, so a handler unsubscribing between the null
@@ -64,9 +64,9 @@ public class GlassAndStickersPopup : MonoBehaviour
         if (handler != null) handler(value);
     }
 
-    public void OnSelectSticer(Stickers value)
+    public void OnSelectSticker(Stickers value)
     {
-        var handler = SelectSticer;
+        var handler = SelectSticker;
         if (handler != null) handler(value);
     }
 
@@ -192,7 +192,7 @@ public class GlassAndStickersPopup : MonoBehaviour
             }
         };
 
-        SelectSticer += value =>
+        SelectSticker += value =>
         {
             // A sticker can only be placed once a glass is shown; otherwise a localized toast is
             // shown and nothing changes.

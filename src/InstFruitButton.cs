@@ -16,7 +16,7 @@ using Random = UnityEngine.Random;
 public class InstFruitButton : MonoBehaviour
 {
     public GameObject lockObject;
-    private TipeAddingScores isdouleLock;
+    private TipeAddingScores addingScores;
     public bool isIce;
     public bool isLock = true;
     public double stockScores = 1;
@@ -33,16 +33,16 @@ public class InstFruitButton : MonoBehaviour
 
     public double price
     {
-        get { return GlobalStats.GetPrceForType(coastType); }
+        get { return GlobalStats.GetPriceForType(coastType); }
     }
 
     // Use this for initialization
     private void Start()
     {
-        // Reads the saved lock state first, because the value of isDouleLock below depends on it.
-        Unlock();
+        // Reads the saved lock state first, because the value of addingScores below depends on it.
+        RefreshLock();
 
-        isdouleLock = !isLock ? TipeAddingScores.one : TipeAddingScores.two;
+        addingScores = !isLock ? TipeAddingScores.one : TipeAddingScores.two;
         coastText.text = price.ToString();
 
         GetComponent<Button>().onClick.AddListener(() =>
@@ -83,11 +83,11 @@ public class InstFruitButton : MonoBehaviour
 
             // InstObjects must not be empty.
             var obj = MyUtils.RandomElement(InstObjects);
-            initiater.Inst(obj, isdouleLock, stockScores, isIce);
+            initiater.Inst(obj, addingScores, stockScores, isIce);
         });
     }
 
-    private void Unlock()
+    private void RefreshLock()
     {
         // The lock is keyed by the GameObject name, so renaming the object or having two buttons
         // with the same name changes or shares the saved state.
@@ -110,7 +110,7 @@ public class InstFruitButton : MonoBehaviour
     public void SetUpLockStatus(bool value)
     {
         PlayerPrefs.SetString(gameObject.name + "_itsfruitCall", value.ToString());
-        Unlock();
+        RefreshLock();
     }
 
     // Update is called once per frame

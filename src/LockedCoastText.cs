@@ -12,7 +12,7 @@ public class LockedCoastText : MonoBehaviour
 
 	private void Start()
 	{
-		GetComponent<Text>().text = ((int)GlobalStats.GetPrceForType(ThisType)).ToString();
+		GetComponent<Text>().text = ((int)GlobalStats.GetPriceForType(ThisType)).ToString();
 	}
 
 	private void Update()

@@ -52,9 +52,9 @@ public class SelectItemButton : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
             AndroidJavaObject unityContext = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-            AndroidJavaClass cameraAdProxy = new AndroidJavaClass("com.godlu.utils.game.VIVOGameUtil");
+            AndroidJavaClass adProxy = new AndroidJavaClass("com.godlu.utils.game.VIVOGameUtil");
 
-            cameraAdProxy.CallStatic("showProbFullScreenAd", unityContext);
+            adProxy.CallStatic("showProbFullScreenAd", unityContext);
         }
     }
 }

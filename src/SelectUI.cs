@@ -82,19 +82,19 @@ public class SelectUI : MonoBehaviour
 
     private void InitItemsLayer()
     {
-        var glasses = Resources.LoadAll<GameObject>("Prefabs/Items/Min");
-        itemButtons = new SelectItemButton[glasses.Length];
+        var itemPrefabs = Resources.LoadAll<GameObject>("Prefabs/Items/Min");
+        itemButtons = new SelectItemButton[itemPrefabs.Length];
 
         // The first half of the loaded prefabs goes on page one. With an odd count the extra one
         // goes to page two.
-        for (int i = 0; i < glasses.Length/2; i++)
+        for (int i = 0; i < itemPrefabs.Length/2; i++)
         {
             // On page one, indices 0 to 2 and 6 to 8 are always unlocked. Other items stay locked
             // until ItemLock_i is set to 0, and a missing key means locked.
             var islocked = !(i < 3 || i > 5 && i < 9);
             islocked = islocked && PlayerPrefs.GetInt("ItemLock_" + i, 1) > 0;
             
-            var selectButton = Instantiate(glasses[i]).GetComponent<SelectItemButton>();
+            var selectButton = Instantiate(itemPrefabs[i]).GetComponent<SelectItemButton>();
             
             selectButton.lockedImage.SetActive(islocked);
             selectButton.tform.SetParent(itemListFrame, false);
@@ -130,7 +130,7 @@ public class SelectUI : MonoBehaviour
 
         }
 
-        for (int i = glasses.Length/2; i < glasses.Length; i++) {
+        for (int i = itemPrefabs.Length/2; i < itemPrefabs.Length; i++) {
             // On page two, indices 12 to 14 and 18 to 20 are free, and the rest are bought with
             // points.
             var islocked = !(i > 11 && i < 15 || i > 17 && i < 21);
@@ -138,7 +138,7 @@ public class SelectUI : MonoBehaviour
             
 
 
-            var selectButton = Instantiate(glasses[i]).GetComponent<SelectItemButton>();
+            var selectButton = Instantiate(itemPrefabs[i]).GetComponent<SelectItemButton>();
             selectButton.lockedImage.SetActive(islocked);
             selectButton.tform.SetParent(itemListFrame2, false);
             var itemIndex = i;

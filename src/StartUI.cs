@@ -18,8 +18,8 @@ public class StartUI : MonoBehaviour {
     public Text PoliceText;
 
     void Start () {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        jc.GetStatic<AndroidJavaObject>("currentActivity").Call("checkStartFromGameCenter");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call("checkStartFromGameCenter");
 
         // The scene load is requested before the ad notification. LoadScene takes effect at the
         // end of the frame, so the notification still runs from this scene.
@@ -50,7 +50,7 @@ public class StartUI : MonoBehaviour {
         LicenseButton.onClick.AddListener(() => {
             SoundController.Instance.Play("click", false);
 
-            popupInitText.Instance.OpenLIcensePoUP();
+            popupInitText.Instance.OpenLicensePopUp();
         });
 
 
@@ -67,7 +67,7 @@ public class StartUI : MonoBehaviour {
 
         // The interstitial is requested last, after all UI setup, so a failed native call cannot
         // leave the buttons unwired.
-        jc.GetStatic<AndroidJavaObject>("currentActivity").Call("showCustomNativeInterAd");
+        unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call("showCustomNativeInterAd");
 
     }
 

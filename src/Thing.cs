@@ -10,9 +10,9 @@ public class Thing : MonoBehaviour
 {
 	public double scoresAdded = 1.0;
 
-	private double tempScores = 1.0;
+	private double fullScores = 1.0;
 
-	private Drink drnk;
+	private Drink drink;
 
 	private bool empty;
 
@@ -23,13 +23,13 @@ public class Thing : MonoBehaviour
 	public void SetUpScores(double scores, bool isEmpty)
 	{
 		scoresAdded = scores;
-		tempScores = scores;
+		fullScores = scores;
 		empty = isEmpty;
 	}
 
 	private void Start()
 	{
-		drnk = FindObjectOfType<Drink>();
+		drink = FindObjectOfType<Drink>();
 	}
 
 	/// <summary>
@@ -50,18 +50,18 @@ public class Thing : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (drnk.isEmpty && !empty)
+		if (drink.isEmpty && !empty)
 		{
 			timer = Time.time;
 			empty = true;
 		}
-		else if (drnk.isEmpty && empty && Time.time > timer + time)
+		else if (drink.isEmpty && empty && Time.time > timer + time)
 		{
 			scoresAdded = 0.0;
 		}
-		else if (!drnk.isEmpty)
+		else if (!drink.isEmpty)
 		{
-			scoresAdded = tempScores;
+			scoresAdded = fullScores;
 			empty = false;
 		}
 	}

@@ -12,7 +12,7 @@ public class animationStickers : MonoBehaviour {
     /// Starts a loop that never ends; it stops only when the coroutine is stopped or the object is
     /// disabled.
     /// </summary>
-    public void InitializeANimation(List<Sprite> InSpList) {
+    public void InitializeAnimation(List<Sprite> InSpList) {
         StartCoroutine(coroSP(InSpList));
     }
 

@@ -25,7 +25,7 @@ public class glass_button : MonoBehaviour
 
     public double price
     {
-        get { return GlobalStats.GetPrceForType(coastType); }
+        get { return GlobalStats.GetPriceForType(coastType); }
     }
 
     public void Init(Glasses inGlasses)
@@ -34,7 +34,7 @@ public class glass_button : MonoBehaviour
         GlassInfo = inGlasses;
         isLock = inGlasses.isLock;
         coastType = inGlasses.coastType;
-        Unlock();
+        RefreshLock();
 
         coastText.text = price.ToString();
 
@@ -85,7 +85,7 @@ public class glass_button : MonoBehaviour
         }
     }
 
-    private void Unlock()
+    private void RefreshLock()
     {
         lockObject.SetActive(GlassInfo.isLock);
     }
@@ -93,7 +93,7 @@ public class glass_button : MonoBehaviour
     public void SetUpLockStatus(bool value)
     {
         GlassInfo.isLock = value;
-        Unlock();
+        RefreshLock();
     }
 
 }

@@ -54,38 +54,38 @@ public class popFruitHanddler : MonoBehaviour {
         var curCoctailType = Fruits.Instance.This_List[Game.itemIndex].thisTypeToStickers;
         // Null entries are dropped, so no null can be picked or spawned.
         var fruits = Fruits.Instance.FruitsList.Where(t => t != null).ToList();
-        var cForPop = new List<GameObject>();
+        var panelFruits = new List<GameObject>();
 
         switch (curCoctailType) {
             case GlobalStatsLib.coctailType.free: {
                 // The bound is rerolled on every pass and <= is used, so the count varies. Picks
                 // are removed, so there are no duplicates, but the loop runs past the list if it
                 // is shorter than the count.
-                for (int ij = 0; ij <= Random.Range(3, 5.1f); ij++) {
-                    var _curIdxFruit = fruits.RandomElement();
-                    cForPop.Add(_curIdxFruit);
-                    fruits.Remove(_curIdxFruit);
+                for (int i = 0; i <= Random.Range(3, 5.1f); i++) {
+                    var pickedFruit = fruits.RandomElement();
+                    panelFruits.Add(pickedFruit);
+                    fruits.Remove(pickedFruit);
                 }
 
             }
                 break;
             case GlobalStatsLib.coctailType.ads:
                 // Ad-unlocked recipes show every fruit.
-                cForPop = Fruits.Instance.FruitsList.Where(t => t != null).ToList();
+                panelFruits = Fruits.Instance.FruitsList.Where(t => t != null).ToList();
                 break;
             case GlobalStatsLib.coctailType.coins:
                 // Same draw as the free case, with a larger count of roughly 16 to 21.
-                for (int ij = 0; ij <= Random.Range(15, 20.1f); ij++) {
-                    var _curIdxFruit = fruits.RandomElement();
-                    cForPop.Add(_curIdxFruit);
-                    fruits.Remove(_curIdxFruit);
+                for (int i = 0; i <= Random.Range(15, 20.1f); i++) {
+                    var pickedFruit = fruits.RandomElement();
+                    panelFruits.Add(pickedFruit);
+                    fruits.Remove(pickedFruit);
                 }
                 break;
             default:
                 throw new ArgumentOutOfRangeException();
         }
 
-        var count = cForPop.Count;
+        var count = panelFruits.Count;
 
         // растягиваем контроллер для показа экрана, в зависимости фрукты или нет
         if (count == 0) {
@@ -127,24 +127,24 @@ public class popFruitHanddler : MonoBehaviour {
         } else {
             
             foreach (var fruit in Fruits.Instance.UpFruitAndToople.Where(t => t != null)) {
-                var _fr = Instantiate(fruit, PerentTransformToToople);
-                _fr.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                var toppingButton = Instantiate(fruit, PerentTransformToToople);
+                toppingButton.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             }
         }
 
         int countInt = 0;
         // Items are laid out five per row. When a row fills, a new horizontalCall row is made and
         // the counter restarts at 1 for the item placed in it.
-        GameObject instHanlder = Instantiate(horizontalCall, PerentTransformToFruit);
-        foreach (var fruit in cForPop) {
+        GameObject row = Instantiate(horizontalCall, PerentTransformToFruit);
+        foreach (var fruit in panelFruits) {
                 if (countInt < 5) {
                     countInt++;
-                    Instantiate(fruit, instHanlder.GetComponent<RectTransform>());
+                    Instantiate(fruit, row.GetComponent<RectTransform>());
                 } else {
-                    instHanlder = Instantiate(horizontalCall, PerentTransformToFruit);
+                    row = Instantiate(horizontalCall, PerentTransformToFruit);
                     countInt = 0;
                     countInt++;
-                    Instantiate(fruit, instHanlder.GetComponent<RectTransform>());
+                    Instantiate(fruit, row.GetComponent<RectTransform>());
                 }
             } 
         #endregion
@@ -154,39 +154,39 @@ public class popFruitHanddler : MonoBehaviour {
     /// Drops one item into the drink. Once the ReturnList count is past MaxFruitCount, it shows a
     /// toast and spawns nothing.
     /// </summary>
-    public void Inst(GameObject instObject, TipeAddingScores isDouble, double stockScores, bool isIce = false) {
+    public void Inst(GameObject instObject, TipeAddingScores addingScores, double stockScores, bool isIce = false) {
         if(GameUI.Instance.ReturnList.Count > MaxFruitCount) {NativeFeatues.inst.ShowLongToast(Localization.inst.GetString("errFruits"));return;}
-        var tempObj = Instantiate(instObject);
-            var gi = FindObjectOfType<Drink>();
+        var piece = Instantiate(instObject);
+            var drink = FindObjectOfType<Drink>();
                 // The spawn point is random inside the box between the drink's left and right
                 // borders, and keeps the prefab's own z.
-                tempObj.transform.position =
+                piece.transform.position =
                     new Vector3(
-                        Random.Range(gi.LeftBordToCreate.position.x,
-                            gi.RightBordToCreate.position.x),
-                        Random.Range(gi.LeftBordToCreate.position.y,
-                            gi.RightBordToCreate.position.y),
+                        Random.Range(drink.LeftBordToCreate.position.x,
+                            drink.RightBordToCreate.position.x),
+                        Random.Range(drink.LeftBordToCreate.position.y,
+                            drink.RightBordToCreate.position.y),
                         instObject.transform.position.z);
                 // The scores depend on the mode: none gives 0, one gives stockScores, two gives
                 // stockScores + 1. isEmpty is read before the item is stacked.
-                switch (isDouble) {
+                switch (addingScores) {
                     case TipeAddingScores.none:
-                        tempObj.GetComponent<Thing>().SetUpScores(0, gi.isEmpty);
+                        piece.GetComponent<Thing>().SetUpScores(0, drink.isEmpty);
                         break;
                     case TipeAddingScores.one:
-                        tempObj.GetComponent<Thing>().SetUpScores(stockScores, gi.isEmpty);
+                        piece.GetComponent<Thing>().SetUpScores(stockScores, drink.isEmpty);
                         break;
                     case TipeAddingScores.two:
-                        tempObj.GetComponent<Thing>().SetUpScores(stockScores + 1, gi.isEmpty);
+                        piece.GetComponent<Thing>().SetUpScores(stockScores + 1, drink.isEmpty);
                         break;
                     default:
-                        throw new ArgumentOutOfRangeException(nameof(isDouble), isDouble, null);
+                        throw new ArgumentOutOfRangeException(nameof(addingScores), addingScores, null);
                 }
 
                 // The item is registered before the sound plays. The sound choice uses the
                 // emptiness read earlier.
-                GameUI.Instance.SetSteck(tempObj);
-                if(gi.isEmpty){
+                GameUI.Instance.SetStack(piece);
+                if(drink.isEmpty){
                
                     if (isIce) {
                         SoundController.Instance.Play("empty_ice");

@@ -61,7 +61,7 @@ public class popupInitText : MonoBehaviour
     public InstFruitButton fruit_object;
     public glass_button glass_object;
     public sticker_button stick_object;
-    public void OpenLIcensePoUP()
+    public void OpenLicensePopUp()
     {
         LicensePopUpObjects.SetActive(true);
     }
@@ -90,14 +90,14 @@ public class popupInitText : MonoBehaviour
             switch (actualType)
             {
                 case popupType.selector_buy:
-                    SelectUI c = FindObjectOfType<SelectUI>();
-                    if (c == null)
+                    SelectUI selectUI = FindObjectOfType<SelectUI>();
+                    if (selectUI == null)
                         return;
                         
                     // Takes the fixed drink price, then unlocks the stored index in the first
                     // SelectUI found in the scene.
                     GlobalStatsLib.GlobalStats.Scores -= GlobalStatsLib.GlobalStats.DrinkCoast;
-                    c.UnlockItem(selectorIndex);
+                    selectUI.UnlockItem(selectorIndex);
                     break;
                 case popupType.main_add:
                    ShowUnityAd.inst.ShowAd();
@@ -196,11 +196,11 @@ public class popupInitText : MonoBehaviour
         bodyObject.SetActive(false);
     }
 
-    public void Init(popupType type_)
+    public void Init(popupType type)
     {
-        actualType = type_;
+        actualType = type;
         // The enum name is the lookup key, so glass_m looks up the string "glass_m".
-        description.text = Localization.inst.GetString(type_.ToString());
+        description.text = Localization.inst.GetString(type.ToString());
         bodyObject.SetActive(true);
     }
     /// <summary>
@@ -217,13 +217,13 @@ public class popupInitText : MonoBehaviour
         fruit_object = fruitObject;
     }
 
-    public void glassInit(glass_button g_o)
+    public void glassInit(glass_button glassButton)
     {
-        glass_object = g_o;
+        glass_object = glassButton;
     }
-    public void stickInit(sticker_button s_o)
+    public void stickInit(sticker_button stickerButton)
     {
-        stick_object = s_o;
+        stick_object = stickerButton;
     }
     // Update is called once per frame
     void Update()

@@ -12,7 +12,7 @@ public class sticker_button : MonoBehaviour
 {
 
     [HideInInspector]
-    public Stickers SickerInfo;
+    public Stickers StickerInfo;
 
     public GameObject lockObject;
     public GameObject SelectedObject;
@@ -28,16 +28,16 @@ public class sticker_button : MonoBehaviour
     /// </summary>
     public double price
     {
-        get { return GlobalStats.GetPrceForType(coastType); }
+        get { return GlobalStats.GetPriceForType(coastType); }
     }
 
     public void Init(Stickers inStickers)
     {
         GetComponent<Image>().sprite = inStickers.buttonSprite;
-        SickerInfo = inStickers;
+        StickerInfo = inStickers;
         isLock = inStickers.isLock;
         coastType = inStickers.coastType;
-        Unlock();
+        RefreshLock();
 
 		coastText.text = price.ToString();
 
@@ -48,19 +48,19 @@ public class sticker_button : MonoBehaviour
         {
             // Only the button holding that exact Stickers instance lights up, and only while status
             // is true.
-            SelectedObject.SetActive(value == SickerInfo && status);
+            SelectedObject.SetActive(value == StickerInfo && status);
         };
 
         GetComponent<Button>().onClick.AddListener(delegate {
 			
 			SoundPlayer.PlayClick();
-            if(SickerInfo.isLock)
+            if(StickerInfo.isLock)
             {
                 // Equal points and price count as affordable: with 100 points and a price of 100
                 // the difference is 0, so the purchase prompt opens.
                 if (GlobalStats.Scores - price >= 0)
                 {
-                    switch (SickerInfo.coastType)
+                    switch (StickerInfo.coastType)
                     {
                         case coastType.glass_s_c:
                             popupInitText.Instance.Init(popupType.stick_s);
@@ -87,14 +87,14 @@ public class sticker_button : MonoBehaviour
             }
             else
             {
-                GlassAndStickersPopup.Instance.OnSelectSticer(SickerInfo);
+                GlassAndStickersPopup.Instance.OnSelectSticker(StickerInfo);
             }
         });
     }
 
-    private void Unlock()
+    private void RefreshLock()
     {
-        if(SickerInfo.isLock)
+        if(StickerInfo.isLock)
         {
             lockObject.SetActive(true);
         }
@@ -106,10 +106,10 @@ public class sticker_button : MonoBehaviour
 
     public void SetUpLockStatus(bool value)
     {
-        // This writes onto the shared Stickers object, so later clicks and Unlock read the new
-        // state.
-        SickerInfo.isLock = value;
-        Unlock();
+        // This writes onto the shared Stickers object, so later clicks and RefreshLock read the
+        // new state.
+        StickerInfo.isLock = value;
+        RefreshLock();
     }
 
 }

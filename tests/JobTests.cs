@@ -452,7 +452,7 @@ public class JobTests : GameTest
     [Fact]
     public void Job20_PricesAndSavedValues()
     {
-        Assert.Equal(new double[] { 50, 20, 25, 30, 20, 25, 30, 0 }, Enum.GetValues<coastType>().Select(GlobalStats.GetPrceForType));
+        Assert.Equal(new double[] { 50, 20, 25, 30, 20, 25, 30, 0 }, Enum.GetValues<coastType>().Select(GlobalStats.GetPriceForType));
         GlobalStats.Scores = 12.5;
         Assert.Equal("12.5", PlayerPrefs.GetString("Scores"));
         Assert.Equal(12.5, GlobalStats.Scores);

@@ -21,9 +21,9 @@ namespace GlobalStatsLib
         /// <summary>
         /// Unmatched types and none cost nothing.
         /// </summary>
-        public static double GetPrceForType(coastType type_)
+        public static double GetPriceForType(coastType type)
         {
-            switch (type_)
+            switch (type)
             {
                 case coastType.drink:
                     return DrinkCoast;
@@ -142,15 +142,15 @@ namespace GlobalStatsLib
         /// <summary>
         /// инициализировать объект в парент Трансформе
         /// </summary>
-        public GameObject InstObj(RectTransform parantTransform)
+        public GameObject InstObj(RectTransform parentTransform)
         {
-            var p = Object.Instantiate(prefabObjectToInstantiate, parantTransform);
+            var sticker = Object.Instantiate(prefabObjectToInstantiate, parentTransform);
             // spListToInstance must hold at least one sprite for a random pick.
-            p.GetComponent<UnityEngine.UI.Image>().sprite = MyUtils.RandomElement(spListToInstance);
-            p.GetComponent<animationStickers>().InitializeANimation(spListToInstance);
+            sticker.GetComponent<UnityEngine.UI.Image>().sprite = MyUtils.RandomElement(spListToInstance);
+            sticker.GetComponent<animationStickers>().InitializeAnimation(spListToInstance);
             isInst = true;
-            initedObject = p;
-            return p;
+            initedObject = sticker;
+            return sticker;
         }
     }
 }
