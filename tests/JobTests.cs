@@ -15,7 +15,7 @@ using Xunit;
 public class JobTests : GameTest
 {
     [Fact]
-    public void Job01_TitleScreen()
+    public void TitleScreen()
     {
         Assert.True(Said("android: currentActivity.checkStartFromGameCenter()"));
         Assert.True(Said("android: currentActivity.showCustomNativeInterAd()"));
@@ -34,7 +34,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_ItemSelection()
+    public void ItemSelection()
     {
         Run("click Play");
         var page1 = Find("Page1").transform;
@@ -68,7 +68,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_UnlockByVideo()
+    public void UnlockByVideo()
     {
         Run("click Play", "click Item_04");
         Assert.Equal(Prompt("ShowAdDesc"), Popup);
@@ -84,7 +84,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_BuyWithPoints()
+    public void BuyWithPoints()
     {
         GlobalStats.Scores = 60;
         Run("click Play", "click Item_15");
@@ -101,7 +101,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_CoinsByVideo()
+    public void CoinsByVideo()
     {
         Play(1);
         Run("click Coins");
@@ -115,7 +115,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_GameScreen()
+    public void GameScreen()
     {
         Run("click Music");
         Play(1);
@@ -138,7 +138,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_Drink()
+    public void DrinkPoursAndRefills()
     {
         Play(1);
         var drink = UnityEngine.Object.FindObjectOfType<Drink>();
@@ -165,7 +165,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_Pieces()
+    public void Pieces()
     {
         Play(0);
         Run("wait 0.1");
@@ -199,7 +199,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_Swipe()
+    public void SwipePushesPieces()
     {
         Play(1);
         Run("click FruitsTab", "click fruit3", "click fruit3");
@@ -218,7 +218,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_FruitPanel()
+    public void FruitPanel()
     {
         Play(1);
         Run("wait 2.5", "click FruitsTab");
@@ -250,7 +250,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_GlassesAndStickers()
+    public void GlassesAndStickers()
     {
         Play(1);
         Run("click GlassesTab");
@@ -300,7 +300,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_GlassList()
+    public void GlassList()
     {
         Play(1);
         Run("click GlassListButton");
@@ -319,7 +319,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_PanelSwitch()
+    public void PanelSwitch()
     {
         Play(1);
         var highlight = Find<Image>("Highlight");
@@ -344,7 +344,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_Popups()
+    public void Popups()
     {
         foreach (popupType type in Enum.GetValues(typeof(popupType)))
         {
@@ -360,7 +360,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_Sound()
+    public void Sound()
     {
         var idle = SoundController.Instance.src.GetElementAtName("idle");
         Run("click Music");
@@ -382,7 +382,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_Camera()
+    public void CameraFeed()
     {
         Play(1);
         Run("permission deny", "click CameraBackButton", "wait 0.1");
@@ -412,7 +412,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_NativeFeatures()
+    public void NativeFeatures()
     {
         Play(1);
         Run("click Share", "click Alert", "click Notify", "click Toast");
@@ -423,7 +423,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_InterstitialOnSceneChange()
+    public void InterstitialOnSceneChange()
     {
         Run("click Play", "click Back");
         Assert.Equal(2, Engine.Output.Count(l => l == "ad: interstitial interstitial-unit shown"));
@@ -431,7 +431,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_Texts()
+    public void Texts()
     {
         Assert.Equal("Oops..", LanguageController.GetString("ios_alert_title_oops"));
         Assert.Equal("no_such_code", LanguageController.GetString("no_such_code"));
@@ -450,7 +450,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_PricesAndSavedValues()
+    public void PricesAndSavedValues()
     {
         Assert.Equal(new double[] { 50, 20, 25, 30, 20, 25, 30, 0 }, Enum.GetValues<coastType>().Select(GlobalStats.GetPriceForType));
         GlobalStats.Scores = 12.5;
@@ -486,7 +486,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job21_MyUtilsHelpers()
+    public void MyUtilsHelpers()
     {
         Assert.Null(new List<string>().RandomElement());
         Assert.Equal("only", new List<string> { "only" }.RandomElement());
@@ -513,7 +513,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job21_SFunHelpers()
+    public void SFunHelpers()
     {
         var root = new GameObject("root", typeof(RectTransform));
         var child = new GameObject("child", typeof(RectTransform));
@@ -579,7 +579,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job21_InternetCheck()
+    public void InternetCheck()
     {
         // The phone's requests go through a proxy on this machine that answers once, then closes.
         var proxy = new TcpListener(IPAddress.Loopback, 0);
@@ -599,7 +599,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job22_Animations()
+    public void Animations()
     {
         Play(1);
         var line = Find<SpriteRenderer>("DrinkLine");
