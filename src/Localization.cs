@@ -24,116 +24,115 @@ public class Localization
 
 	public Localization()
 	{
-		Dictionary<string, StrFormat> dictionary = new Dictionary<string, StrFormat>();
-		dictionary.Add("ShowAdDesc", new StrFormat
+		LocalizationDict = new Dictionary<string, StrFormat>();
+		LocalizationDict.Add("ShowAdDesc", new StrFormat
 		{
 			EngBody = "您希望通过观看一段视频来解锁它吗？",
 			RuBody = "您希望通过观看一段视频来解锁它吗？"
 		});
-		dictionary.Add("do", new StrFormat
+		LocalizationDict.Add("do", new StrFormat
 		{
 			EngBody = "好的",
 			RuBody = "好的"
 		});
-		dictionary.Add("ErrAds", new StrFormat
+		LocalizationDict.Add("ErrAds", new StrFormat
 		{
 			EngBody = "视频加载失败，请检查网络连接",
 			RuBody = "视频加载失败，请检查网络连接"
 		});
-		dictionary.Add("PrivPolice", new StrFormat
+		LocalizationDict.Add("PrivPolice", new StrFormat
 		{
 			EngBody = "反馈",
 			RuBody = "反馈"
 		});
-		dictionary.Add("share", new StrFormat
+		LocalizationDict.Add("share", new StrFormat
 		{
 			EngBody = "分享",
 			RuBody = "分享"
 		});
-		dictionary.Add("appName", new StrFormat
+		LocalizationDict.Add("appName", new StrFormat
 		{
 			EngBody = "饮料模拟器",
 			RuBody = "饮料模拟器"
 		});
-		dictionary.Add("shake", new StrFormat
+		LocalizationDict.Add("shake", new StrFormat
 		{
 			EngBody = "摇晃手机！！！",
 			RuBody = "摇晃手机！！！"
 		});
 		// GlobalStats values are joined into the text when the dictionary is built; a later change
 		// to them does not show here.
-		dictionary.Add("main_add", new StrFormat
+		LocalizationDict.Add("main_add", new StrFormat
 		{
 			EngBody = "您希望通过观看一段视频来获得" + GlobalStats.popMoneyCoins + " 金币吗？",
 			RuBody = "您希望通过观看一段视频来获得" + GlobalStats.popMoneyCoins + " 金币吗？"
 		});
-		dictionary.Add("main_need", new StrFormat
+		LocalizationDict.Add("main_need", new StrFormat
 		{
 			EngBody = "金币不足\n您希望通过观看一段视频来获得" + GlobalStats.popMoneyCoins + " 金币吗？",
 			RuBody = "金币不足\n您希望通过观看一段视频来获得" + GlobalStats.popMoneyCoins + " 金币吗？"
 		});
-		dictionary.Add("selector_buy", new StrFormat
+		LocalizationDict.Add("selector_buy", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？"
 		});
-		dictionary.Add("game_bay", new StrFormat
+		LocalizationDict.Add("game_bay", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？"
 		});
-		dictionary.Add("game_bay_m", new StrFormat
+		LocalizationDict.Add("game_bay_m", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？"
 		});
-		dictionary.Add("game_bay_h", new StrFormat
+		LocalizationDict.Add("game_bay_h", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？"
 		});
-		dictionary.Add("glass_s", new StrFormat
+		LocalizationDict.Add("glass_s", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？"
 		});
-		dictionary.Add("glass_m", new StrFormat
+		LocalizationDict.Add("glass_m", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？"
 		});
-		dictionary.Add("glass_h", new StrFormat
+		LocalizationDict.Add("glass_h", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.DrinkCoast + "金币来购买它吗？"
 		});
 		// Sticker prompts quote the glass_* prices, not DrinkCoast like the other buy prompts.
-		dictionary.Add("stick_s", new StrFormat
+		LocalizationDict.Add("stick_s", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.glass_s_coast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.glass_s_coast + "金币来购买它吗？"
 		});
-		dictionary.Add("stick_m", new StrFormat
+		LocalizationDict.Add("stick_m", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.glass_m_cost + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.glass_m_cost + "金币来购买它吗？"
 		});
-		dictionary.Add("stick_h", new StrFormat
+		LocalizationDict.Add("stick_h", new StrFormat
 		{
 			EngBody = "您确定花费" + GlobalStats.glass_h_coast + "金币来购买它吗？",
 			RuBody = "您确定花费" + GlobalStats.glass_h_coast + "金币来购买它吗？"
 		});
-		dictionary.Add("stickerErr", new StrFormat
+		LocalizationDict.Add("stickerErr", new StrFormat
 		{
 			EngBody = "请选择水杯之后再选择贴纸！",
 			RuBody = "请选择水杯之后再选择贴纸！"
 		});
-		dictionary.Add("errFruits", new StrFormat
+		LocalizationDict.Add("errFruits", new StrFormat
 		{
 			EngBody = "水果大小到达上限！",
 			RuBody = "水果大小到达上限！"
 		});
-		LocalizationDict = dictionary;
 	}
 
 	/// <summary>
